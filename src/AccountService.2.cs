@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections;
+
+using Model;
+
+public interface AccountService {
+	Model.Account me { get; }
+	int playCountToBannerDisplay { get; }
+	float googleAdRate { get; }
+	
+	int ap { get; }
+	int apExtra { get; }
+	int apTotal { get; }
+	int apMax { get; }
+	int apRechargeTime { get; }
+	
+	/// <summary>
+	/// Both return IEnumerator so they can run as Unity coroutines.
+	/// </summary>
+	IEnumerator Initialize();
+	IEnumerator SyncAccount();
+	
+	bool ReduceAp();
+	void IncreseAp(int amount);
+}
