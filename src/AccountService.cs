@@ -16,6 +16,9 @@ public interface AccountService {
 	int apMax{ get; }
 	int apRechargeTime{ get; }
 
+	/// <summary>
+	/// Both return IEnumerator so they can run as Unity coroutines.
+	/// </summary>
 	IEnumerator Initialize();
 	IEnumerator SyncAccount();
 	bool ReduceAp();

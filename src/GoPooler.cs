@@ -9,5 +9,5 @@ public interface GoPooler
 	/// </summary>
 	void Prepare(string path, int count);
 	void Return(GoItem item);
-	T Get<T>(string path, GameObject parent) where T : GoItem;
+	T Get<T>(string path, GameObject parent = null) where T : GoItem;
 }

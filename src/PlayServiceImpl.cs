@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Model;
 
 /// <summary>
 /// Scene controller for one play session; the state setter drives everything by starting a campaign
@@ -177,7 +178,7 @@ public class PlayServiceImpl : SceneControllerBase, PlayService
 		state							= PlayState.Ready	;
 	}
 
-	void OnDestory()
+	void OnDestroy()
 	{
 		instance						= null				;
 	}

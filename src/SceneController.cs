@@ -15,6 +15,6 @@ public interface SceneController
 	void ShowBlackPanel(BlackPanelObserver ob);
 	void HideBlackPanel();
 	bool HasBlackPanel();
-	IEnumerator ShowAlertBoxKey(string key, AlertBoxType type, AlertBoxOutResult result);
-	IEnumerator ShowAlertBox(string message, AlertBoxType type, AlertBoxOutResult result);
+	IEnumerator ShowAlertBoxKey(string key, AlertBoxType type = AlertBoxType.Ok, AlertBoxOutResult result = null);
+	IEnumerator ShowAlertBox(string message, AlertBoxType type = AlertBoxType.Ok, AlertBoxOutResult result = null);
 }

@@ -33,7 +33,7 @@ namespace Model
         /// index comes first in the parameters. reward passes through the setter, so it is stored
         /// encrypted.
         /// </summary>
-        public Mission(int index, MissionType type, string id, int goal, int reward, bool hidden)
+        public Mission(int index, MissionType type, string id, int goal, int reward, bool hidden = false)
         {
             this.type = type;
             this.id = id;

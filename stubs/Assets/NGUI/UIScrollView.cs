@@ -1,0 +1,10 @@
+using UnityEngine;
+
+// Stand-in for NGUI's UIScrollView (NGUI is not available here): only its panel, the UIPanel on the same object; it does not scroll.
+public class UIScrollView : MonoBehaviour
+{
+	public UIPanel panel
+	{
+		get { return GetComponent<UIPanel>(); }
+	}
+}
