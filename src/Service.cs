@@ -24,17 +24,9 @@ public static class Service
 	public static SceneController sceneController { get; internal set; }
 
 	/// <summary>
-	/// Null outside the play scene. PlayServiceImpl.instance outlives its scene (its reset is in the
-	/// misspelt OnDestory), so a destroyed controller counts as none (Unity null check).
+	/// Null outside the play scene.
 	/// </summary>
-	public static PlayService play {
-		get {
-			PlayServiceImpl impl = PlayServiceImpl.instance as PlayServiceImpl;
-			if (impl == null)
-				return null;
-			return impl;
-		}
-	}
+	public static PlayService play { get { return PlayServiceImpl.instance; } }
 
 	/// <summary>
 	/// Null outside the play scene; checked first so no observer object is created elsewhere.
