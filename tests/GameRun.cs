@@ -12,6 +12,10 @@ using System.Text.RegularExpressions;
 sealed class GameRun
 {
 	public readonly string saveDir = Path.Combine(Path.GetTempPath(), "flying-cat-tests", Guid.NewGuid().ToString("N"));
+	/// <summary>
+	/// GAME_SEED for the start; null leaves its default (1).
+	/// </summary>
+	public string seed;
 	public string Output { get; private set; }
 	public string Errors { get; private set; }
 
@@ -43,6 +47,7 @@ sealed class GameRun
 			RedirectStandardError = true,
 		};
 		start.Environment["SAVE_DIR"] = saveDir;
+		if (seed != null) start.Environment["GAME_SEED"] = seed;
 		using (Process process = Process.Start(start))
 		{
 			var error = process.StandardError.ReadToEndAsync();
@@ -62,6 +67,14 @@ sealed class GameRun
 	public Screen LastScreen
 	{
 		get { return new Screen(Output.Substring(Output.LastIndexOf("screen: ", StringComparison.Ordinal))); }
+	}
+
+	/// <summary>
+	/// Every `screen` printed, in order.
+	/// </summary>
+	public Screen[] Screens
+	{
+		get { return Output.Split("screen: ").Skip(1).Select(text => new Screen(text)).ToArray(); }
 	}
 }
 
