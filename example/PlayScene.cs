@@ -16,7 +16,8 @@ static class PlayScene
 
 	static void BuildScene()
 	{
-		Build.MainCamera();
+		// The sky that Land starts from (skyBlue); campaign stages set their own on start.
+		Build.MainCamera().GetComponent<Camera>().backgroundColor = new Color32(0x45, 0xc3, 0xfc, 0xff);
 
 		GameObject root = Build.Node("PlayScene", null);
 		PlayServiceImpl play = root.AddComponent<PlayServiceImpl>();
@@ -34,10 +35,11 @@ static class PlayScene
 		// The UI camera: the drop coin effects of cleared missions are put under it.
 		GameObject ui = Build.Node("Camera", root);
 
-		GameObject ready = Build.Node("ReadyPanel", ui);
+		// The campaign's ready state shows these two; the endless run has its own ready panel.
+		GameObject ready = Build.Inactive(Build.Node("ReadyPanel", ui));
 		Build.Sprite(ready, "Guide", 0f, -60f);
 
-		GameObject back = Build.Node("BackPanel", ui);
+		GameObject back = Build.Inactive(Build.Node("BackPanel", ui));
 		Build.Button(back, "BackButton", -400f, 220f, play, "OnClickStage");
 
 		BuildPlayPanel(ui);
@@ -60,8 +62,9 @@ static class PlayScene
 		GameObject land = Build.Node("Land", root, 0f, -200f);
 		land.AddComponent<Land>();
 
+		// The first ground, which Land takes as current in endless mode until a stage changes it.
 		GameObject front = Build.Node("LandSprite", land);
-		front.AddComponent<tk2dTiledSprite>();
+		front.AddComponent<tk2dTiledSprite>().SetSprite("land01");
 		front.AddComponent<LandSea>();
 
 		// Shown by Land only while it cross-fades to another ground in endless mode.

@@ -169,13 +169,14 @@ static class Prefabs
 	/// <summary>
 	/// A blank stage map: StageTileMap with the map's width in 32-unit tiles, and the tile map's
 	/// render data holding the coins. ObServiceImpl places the render data at local y -230, so a coin
-	/// at local y 230 is at the bird's height (world y 0).
+	/// at local y 230 is at the bird's height (world y 0). Every map is 20 tiles wide, so a run's
+	/// length does not hang on which random stages an endless set draws.
 	/// </summary>
 	static GameObject MakeStage(int stageNo)
 	{
 		GameObject root = Build.Node("Stage" + stageNo, null);
 		StageTileMap map = root.AddComponent<StageTileMap>();
-		map.width = 20 + stageNo % 10;
+		map.width = 20;
 
 		GameObject data = Build.Node("TileMap" + stageNo + " Render Data", root);
 		const int coins = 5;

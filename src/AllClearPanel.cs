@@ -70,7 +70,7 @@ public class AllClearPanel : MonoBehaviour
     Vector3 RandomPosition(float range)
     {
         Vector3 result = new Vector3(0, range, 0);
-        result.RotateZ(Mathf.Deg2Rad * UnityEngine.Random.Range(-180, 180));
+        result = result.RotateZ(Mathf.Deg2Rad * UnityEngine.Random.Range(-180, 180));
         return result;
     }
 }

@@ -160,7 +160,7 @@ public class FreeRewardPanel : MonoBehaviour {
 	// -range ~ range 의 위치 반환
 	Vector3 RandomPosition (float range) {
 		Vector3 position = new Vector3(0, range, 0);
-		position.RotateZ(Mathf.Deg2Rad * UnityEngine.Random.Range(-180, 180));
+		position = position.RotateZ(Mathf.Deg2Rad * UnityEngine.Random.Range(-180, 180));
 		return position;
 	}
 

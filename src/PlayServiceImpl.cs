@@ -455,7 +455,7 @@ public class PlayServiceImpl : SceneControllerBase, PlayService
 		Vector3 pos = new Vector3(0, range, 0);
 		// Rotates a point of the given radius by a random whole degree from -180 to 179; the
 		// constant converts degrees to radians.
-		pos.RotateZ(0.017453292f* UnityEngine.Random.Range(-180, 180));
+		pos = pos.RotateZ(0.017453292f* UnityEngine.Random.Range(-180, 180));
 		return pos;
 	}
 

@@ -184,7 +184,7 @@ public class ResultItemFreeCoin : ResultItem
 	Vector3 RandomPosition(float range)
 	{
 		Vector3 pos				= new Vector3(0, range, 0);
-		pos.RotateZ(	0.017453292f * UnityEngine.Random.Range(-180, 180));
+		pos = pos.RotateZ(	0.017453292f * UnityEngine.Random.Range(-180, 180));
 		return pos;
 	}
 
