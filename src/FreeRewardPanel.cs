@@ -218,6 +218,7 @@ public class FreeRewardPanel : MonoBehaviour {
 	}
 	void OnInterstisialsClosed() {
 		// give coin & heart
+		if (!doingReceiveCoin) return;
 		StartCoroutine(ReceiveFreeCoin()); 
 	}
 }

@@ -1,9 +1,9 @@
+// Stand-in for NGUI's EventDelegate (NGUI is not available here): a target and the name of a method without parameters, called by reflection.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 
-// Stand-in for NGUI's EventDelegate (NGUI is not available here): a target and the name of a method without parameters, called by reflection.
 public class EventDelegate
 {
 	const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;

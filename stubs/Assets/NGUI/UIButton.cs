@@ -1,7 +1,7 @@
+// Stand-in for NGUI's UIButton (NGUI is not available here): a click (the OnClick message) runs onClick while the button is enabled.
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stand-in for NGUI's UIButton (NGUI is not available here): a click (the OnClick message) runs onClick while the button is enabled.
 public class UIButton : MonoBehaviour
 {
 	public List<EventDelegate> onClick = new List<EventDelegate>();

@@ -1,6 +1,6 @@
+// Stand-in for NGUI's UIPanel (NGUI is not available here): alpha, depth and the clipped height, kept as values; nothing is drawn.
 using UnityEngine;
 
-// Stand-in for NGUI's UIPanel (NGUI is not available here): alpha, depth and the clipped height, kept as values; nothing is drawn.
 public class UIPanel : MonoBehaviour
 {
 	float mAlpha = 1f;

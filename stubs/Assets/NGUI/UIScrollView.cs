@@ -1,6 +1,6 @@
+// Stand-in for NGUI's UIScrollView (NGUI is not available here): only its panel, the UIPanel on the same object; it does not scroll.
 using UnityEngine;
 
-// Stand-in for NGUI's UIScrollView (NGUI is not available here): only its panel, the UIPanel on the same object; it does not scroll.
 public class UIScrollView : MonoBehaviour
 {
 	public UIPanel panel

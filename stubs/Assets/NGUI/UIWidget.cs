@@ -1,6 +1,6 @@
+// Stand-in for NGUI's UIWidget (NGUI is not available here): the base of labels and sprites, colour and width only; nothing is drawn.
 using UnityEngine;
 
-// Stand-in for NGUI's UIWidget (NGUI is not available here): the base of labels and sprites, colour and width only; nothing is drawn.
 public class UIWidget : MonoBehaviour
 {
 	Color mColor = Color.white;

@@ -1,6 +1,6 @@
+// Stand-in for the mobile plug-in's AndroidSocialGate (the Android share sheet; not available here): a share is reported.
 using UnityEngine;
 
-// Stand-in for the mobile plug-in's AndroidSocialGate (the Android share sheet; not available here): a share is reported.
 public static class AndroidSocialGate
 {
 	public static void StartShareIntent(string caption, string message, Texture2D texture, string packageNamePattern)

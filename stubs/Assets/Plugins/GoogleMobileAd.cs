@@ -1,7 +1,7 @@
+// Stand-in for the mobile plug-in's GoogleMobileAd (AdMob interstitials; the plug-in is not available here): an ad loads once the plug-in is initialised, a shown ad is reported and closes 1 s (real time) later.
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stand-in for the mobile plug-in's GoogleMobileAd (AdMob interstitials; the plug-in is not available here): an ad loads once the plug-in is initialised, a shown ad is reported and closes 1 s (real time) later.
 public static class GoogleMobileAd
 {
 	public static event System.Action OnInterstitialLoaded;

@@ -1,7 +1,7 @@
+// Stand-in for the mobile plug-in's local notifications (not available here): scheduled notifications kept in memory by id and reported; they are never delivered.
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stand-in for the mobile plug-in's local notifications (not available here): scheduled notifications kept in memory by id and reported; they are never delivered.
 public static class LocalNotifications
 {
 	static int lastId;

@@ -1,7 +1,7 @@
+// Stand-in for Google Play games services behind the mobile plug-in (not available here): one player, scores and achievements in memory; what the player would see is reported.
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stand-in for Google Play games services behind the mobile plug-in (not available here): one player, scores and achievements in memory; what the player would see is reported.
 public static class PlayGames
 {
 	static Dictionary<string, long> bestScores = new Dictionary<string, long>();

@@ -1,6 +1,6 @@
+// Stand-in for 2D Toolkit's tk2dBaseSprite (2D Toolkit is not available here): the sprite's name and colour, kept as values; nothing is drawn.
 using UnityEngine;
 
-// Stand-in for 2D Toolkit's tk2dBaseSprite (2D Toolkit is not available here): the sprite's name and colour, kept as values; nothing is drawn.
 public abstract class tk2dBaseSprite : MonoBehaviour
 {
 	Color mColor = Color.white;

@@ -1,6 +1,6 @@
+// Stand-in for 2D Toolkit's tk2dButton (2D Toolkit is not available here): a click (the OnClick message) sends messageName to targetObject.
 using UnityEngine;
 
-// Stand-in for 2D Toolkit's tk2dButton (2D Toolkit is not available here): a click (the OnClick message) sends messageName to targetObject.
 public class tk2dButton : MonoBehaviour
 {
 	public GameObject targetObject;

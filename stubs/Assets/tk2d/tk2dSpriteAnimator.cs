@@ -1,6 +1,6 @@
+// Stand-in for 2D Toolkit's tk2dSpriteAnimator (2D Toolkit is not available here): which clip plays and whether it plays or is paused; there are no frames.
 using UnityEngine;
 
-// Stand-in for 2D Toolkit's tk2dSpriteAnimator (2D Toolkit is not available here): which clip plays and whether it plays or is paused; there are no frames.
 public class tk2dSpriteAnimator : MonoBehaviour
 {
 	public string currentClip { get; private set; }

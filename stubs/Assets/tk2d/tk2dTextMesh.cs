@@ -1,6 +1,6 @@
+// Stand-in for 2D Toolkit's tk2dTextMesh (2D Toolkit is not available here): text and colour, and a size estimate of 12 units a character and 20 a line.
 using UnityEngine;
 
-// Stand-in for 2D Toolkit's tk2dTextMesh (2D Toolkit is not available here): text and colour, and a size estimate of 12 units a character and 20 a line.
 public class tk2dTextMesh : MonoBehaviour
 {
 	const float charWidth = 12f;

@@ -1,6 +1,6 @@
+// Stand-in for 2D Toolkit's tk2dUIScrollableArea (2D Toolkit is not available here): the content length and the scroll value (0..1), kept as values; nothing moves.
 using UnityEngine;
 
-// Stand-in for 2D Toolkit's tk2dUIScrollableArea (2D Toolkit is not available here): the content length and the scroll value (0..1), kept as values; nothing moves.
 public class tk2dUIScrollableArea : MonoBehaviour
 {
 	float mValue;
