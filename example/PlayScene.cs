@@ -22,6 +22,10 @@ static class PlayScene
 		GameObject root = Build.Node("PlayScene", null);
 		PlayServiceImpl play = root.AddComponent<PlayServiceImpl>();
 
+		// The sky's cloud strip and the sea behind the ground.
+		Build.Add<tk2dTiledSprite>(root, "Clouds", 0f, 160f).gameObject.AddComponent<Clouds>();
+		Build.Add<tk2dTiledSprite>(root, "BackgroundSea", 0f, -150f).gameObject.AddComponent<BackgroundSea>();
+
 		// ObServiceImpl puts the stage maps here (GameObject.Find("Pipes")).
 		Build.Node("Pipes", root);
 
@@ -31,6 +35,9 @@ static class PlayScene
 		GameObject allClear = Build.Inactive(Build.Node("AllClearPanel", root, 512f, -256f));
 		allClear.AddComponent<AllClearPanel>();
 		Build.Inactive(Build.Node("Scenario", allClear)).AddComponent<DeffRoot>();
+		// Two arrows climbing in turn; each goes back to the panel's centre.
+		Build.Tk2dSprite(allClear, "Arrow").gameObject.AddComponent<AllClearArrow>();
+		Build.Tk2dSprite(allClear, "Arrow", 0f, 256f).gameObject.AddComponent<AllClearArrow>();
 
 		// The UI camera: the drop coin effects of cleared missions are put under it.
 		GameObject ui = Build.Node("Camera", root);
@@ -44,14 +51,22 @@ static class PlayScene
 
 		BuildPlayPanel(ui);
 
-		Build.Inactive(Build.Button(ui, "PauseButton", 420f, 220f, play, "OnClickPause").gameObject);
+		GameObject pauseButton = Build.Inactive(Build.Button(ui, "PauseButton", 420f, 220f, play, "OnClickPause").gameObject);
+		UISimpleArranger arranger = pauseButton.AddComponent<UISimpleArranger>();
+		arranger.anchor = UISimpleArranger.AnchroType.RightTop;
+		arranger.offsetX = -34;
+		arranger.offsetY = -36;
 
 		GameObject pause = Build.Inactive(Build.Node("PausePanel", ui));
 		Build.Button(pause, "ResumeButton", 0f, 40f, play, "OnClickResume");
 		Build.Button(pause, "HomeButton", 0f, -40f, play, "OnClickStage");
 
-		GameObject win = Build.Inactive(Build.Node("WinPanel", ui, 0f, 100f));
+		// The win banner comes in from the right and passes with the stage.
+		GameObject win = Build.Inactive(Build.Node("WinPanel", ui, 512f, 100f));
+		win.AddComponent<ClearPanel>();
 		Build.Sprite(win, "Banner");
+
+		Build.TextMesh(ui, "Fps", -420f, 240f).gameObject.AddComponent<FpsPresenter>();
 
 		BuildEndlessReadyPanel(ui);
 		BuildResultPanel(ui);

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The prefabs the game loads by path (Resources.Load, the pooler, InstantiateUI): each factory
 /// builds a fresh copy with the objects the game looks up, blank art, buttons wired to their handlers.
-/// The stage maps are blank placeholders: a width and a few coins where the bird flies.
+/// The stage maps are blank placeholders: a width, a few coins where the bird flies and, from stage 2
+/// on, one of the game's stage pieces.
 /// </summary>
 static class Prefabs
 {
@@ -23,6 +24,12 @@ static class Prefabs
 		Engine.RegisterPrefab("Prefabs/UI/Shop/AdPanel", MakeAdPanel);
 		Engine.RegisterPrefab("Prefabs/UI/Shop/BonusUpPanel", MakeBonusUpPanel);
 		Engine.RegisterPrefab("Prefabs/UI/Shop/DistanceBonusItem", MakeDistanceBonusItem);
+		Engine.RegisterPrefab("Prefabs/Etc/CannonBall", () => MakeShot<CannonBall>("CannonBall", 24f));
+		Engine.RegisterPrefab("Prefabs/Etc/Icicle", () => MakeShot<Icicle>("Icicle", 16f));
+		Engine.RegisterPrefab("Prefabs/Etc/Curvedball", () => MakeShot<CurvedBall>("Curvedball", 16f));
+		Engine.RegisterPrefab("Prefabs/Effect/VolStone", () => MakeEffect<VolStone>("VolStone"));
+		Engine.RegisterPrefab("Prefabs/Effect/VolStoneCloud", () => MakeEffect<VolStoneCloud>("VolStoneCloud"));
+		Engine.RegisterPrefab("Prefabs/UI/Stage/Ash", () => MakeEffect<Ash>("Ash"));
 
 		for (int stageNo = 1; stageNo <= stageCount; stageNo++)
 		{
@@ -167,10 +174,33 @@ static class Prefabs
 	}
 
 	/// <summary>
+	/// A shot that the bird must not touch: a square sprite with a collider.
+	/// </summary>
+	static GameObject MakeShot<T>(string name, float size) where T : GoItem
+	{
+		GameObject root = Build.Node(name, null);
+		root.AddComponent<T>();
+		root.AddComponent<tk2dSprite>();
+		Build.Collider(root, size, size);
+		return root;
+	}
+
+	/// <summary>
+	/// Stones, clouds and ash: sprites only, nothing to touch.
+	/// </summary>
+	static GameObject MakeEffect<T>(string name) where T : GoItem
+	{
+		GameObject root = Build.Node(name, null);
+		root.AddComponent<T>();
+		root.AddComponent<tk2dSprite>();
+		return root;
+	}
+
+	/// <summary>
 	/// A blank stage map: StageTileMap with the map's width in 32-unit tiles, and the tile map's
-	/// render data holding the coins. ObServiceImpl places the render data at local y -230, so a coin
-	/// at local y 230 is at the bird's height (world y 0). Every map is 20 tiles wide, so a run's
-	/// length does not hang on which random stages an endless set draws.
+	/// render data holding the coins and the map's piece. ObServiceImpl places the render data at
+	/// local y -230, so a coin at local y 230 is at the bird's height (world y 0). Every map is 20
+	/// tiles wide, so a run's length does not hang on which random stages an endless set draws.
 	/// </summary>
 	static GameObject MakeStage(int stageNo)
 	{
@@ -184,13 +214,162 @@ static class Prefabs
 		for (int i = 0; i < coins; i++)
 		{
 			float x = 96f + i * (length - 192f) / (coins - 1);
-			GameObject coin = Build.Node("Coin", data, x, 230f);
+			GameObject coin = Build.Node("Coin", data, x, line);
 			coin.AddComponent<Coin>();
 			Build.Collider(coin, 24f, 24f);
 			GameObject sprite = Build.Node("Sprite", coin);
 			sprite.AddComponent<tk2dSprite>();
 			sprite.AddComponent<tk2dSpriteAnimator>();
 		}
+		if (stageNo >= 2)
+		{
+			AddPiece(data, (stageNo - 2) % pieceKinds);
+		}
 		return root;
+	}
+
+	// Heights in the render data: the coin line (world y 0), beside it (world y 64, which a bird
+	// hovering on the line passes under and a rising one touches), the ground (world y -148, where
+	// a fallen bird lies) and the top (world y 224, just over the highest the bird flies).
+	const float line = 230f;
+	const float beside = line + 64f;
+	const float ground = 82f;
+	const float top = 454f;
+	const float middle = 320f;
+	const int pieceKinds = 20;
+
+	/// <summary>
+	/// Stage N holds piece kind (N - 2) mod 20, in this order: the spawners on the ground and at the
+	/// top, the moving and standing pieces, then the pickups beside the coin line.
+	/// </summary>
+	static void AddPiece(GameObject data, int kind)
+	{
+		switch (kind)
+		{
+			case 0:
+				Cannon cannon = Piece(data, "Cannon", middle, ground, 32f, 32f).AddComponent<Cannon>();
+				cannon.direction = CannonBallDirection.Left;
+				cannon.ballImage = 1;
+				break;
+			case 1:
+				GameObject box = Piece(data, "BoxCannon", middle, top, 32f, 32f);
+				box.AddComponent<BoxCannon>().direction = CannonBallDirection.Left;
+				Build.Node("SpawnPoint", box, -24f, 0f);
+				break;
+			case 2:
+				GameObject beamCannon = Piece(data, "BeamCannon", middle, top, 32f, 32f);
+				beamCannon.AddComponent<BeamCannon>();
+				Build.Tk2dSprite(beamCannon, "Barrel", 0f, -16f);
+				GameObject beam = Build.Node("Beam", beamCannon);
+				beam.AddComponent<Beam>();
+				// The beam reaches down from the barrel to the ground.
+				Piece(beam, "Sprite", 0f, -200f, 16f, 400f, false).AddComponent<tk2dSlicedSprite>();
+				break;
+			case 3:
+				GameObject icicleBase = Build.Node("IcicleBase", data, middle, top);
+				icicleBase.AddComponent<IcicleBase>();
+				Piece(icicleBase, "Sprite", 0f, 0f, 16f, 32f);
+				break;
+			case 4:
+				Piece(data, "Igloo", middle, ground, 64f, 32f).AddComponent<Igloo>();
+				break;
+			case 5:
+				// The lava ball jumps out of the lava under the ground and falls back into it.
+				GameObject lavaBall = Build.Node("LavaBall", data, middle, ground - 52f);
+				lavaBall.AddComponent<LavaBall>();
+				Build.Inactive(Piece(lavaBall, "Core", 0f, -32f, 24f, 24f)).AddComponent<LavaBallCore>();
+				break;
+			case 6:
+				Piece(data, "Volcano", middle, ground, 64f, 32f).AddComponent<Volcano>();
+				break;
+			case 7:
+				Piece(data, "AshHole", middle, ground, 32f, 16f).AddComponent<AshHole>();
+				break;
+			case 8:
+				// Set in the ground, it rises by 96 and throws its leaves.
+				GameObject flower = Piece(data, "Flower", middle, ground - 16f, 32f, 32f);
+				flower.AddComponent<Flower>();
+				float[] leapX = { -64f, 0f, 64f };
+				for (int i = 0; i < leapX.Length; i++)
+				{
+					GameObject leap = Piece(flower, "FlowerLeap", 0f, 8f, 12f, 12f);
+					leap.AddComponent<FlowerLeap>().velocity = new Vector3(leapX[i], 16f, 0f);
+				}
+				break;
+			case 9:
+				Piece(data, "FloatingWood", middle, beside, 96f, 16f).AddComponent<FloatingWood>();
+				break;
+			case 10:
+				MoingWood wood = Piece(data, "MoingWood", middle, beside - 16f, 96f, 16f).AddComponent<MoingWood>();
+				wood.movingType = MovingWoodType.UpDown;
+				break;
+			case 11:
+				// The platform rises from just over the coin line to the top.
+				GameObject lift = Build.Node("Lift", data, middle, beside + 6f);
+				lift.AddComponent<Lift>();
+				Piece(lift, "Lift", 48f, -16f, 64f, 16f);
+				break;
+			case 12:
+				GameObject propeller = Build.Node("Propeller", data, middle, beside + 76f);
+				propeller.AddComponent<Propeller>();
+				GameObject pin = Build.Tk2dSprite(propeller, "Pin").gameObject;
+				Piece(pin, "Blade", 0f, 40f, 16f, 48f);
+				Piece(pin, "Blade", 0f, -40f, 16f, 48f);
+				break;
+			case 13:
+				GameObject ring = Build.Node("Ring", data, middle, top - 24f);
+				ring.AddComponent<Ring>();
+				Piece(ring, "Ball", 0f, 128f, 24f, 24f);
+				break;
+			case 14:
+				Wave wave = Piece(data, "Wave", middle, beside, 64f, 16f).AddComponent<Wave>();
+				wave.amplitude = 16f;
+				wave.waveLength = 2f;
+				break;
+			case 15:
+				// At rest over the point it would thrust to.
+				GameObject awlBase = Build.Node("AwlBase", data, middle, beside);
+				Piece(awlBase, "Awl", 0f, 24f, 16f, 32f).AddComponent<Awl>();
+				break;
+			case 16:
+				Piece(data, "Block", middle, beside, 32f, 32f);
+				break;
+			case 17:
+				Piece(data, "Magnet", 152f, beside, 24f, 24f).AddComponent<Magnet>();
+				break;
+			case 18:
+				// A block past the shield, which the shield lets the bird through.
+				Piece(data, "Shield", 152f, beside, 24f, 24f).AddComponent<Shield>();
+				Piece(data, "Block", 432f, beside, 32f, 32f);
+				break;
+			case 19:
+				GameObject coinLine = Build.Node("CoinLine", data, 0f, beside);
+				GameObject coinSwitch = Piece(Build.Node("Switch", coinLine, 152f, 0f), "CoinSwitch", 0f, 0f, 24f, 24f);
+				coinSwitch.AddComponent<CoinSwitch>();
+				for (int i = 0; i < 3; i++)
+				{
+					GameObject block = Piece(coinLine, "CoinableBlock", 400f + i * 32f, 0f, 32f, 32f, false);
+					block.AddComponent<CoinableBlock>();
+					Build.Tk2dSprite(block, "Block");
+					GameObject coin = Build.Tk2dSprite(block, "Coin").gameObject;
+					coin.AddComponent<tk2dSpriteAnimator>();
+				}
+				break;
+		}
+	}
+
+	/// <summary>
+	/// A piece named name under parent at local (x, y) with a collider of that size and, unless told
+	/// not to, a tk2dSprite.
+	/// </summary>
+	static GameObject Piece(GameObject parent, string name, float x, float y, float width, float height, bool sprite = true)
+	{
+		GameObject go = Build.Node(name, parent, x, y);
+		if (sprite)
+		{
+			go.AddComponent<tk2dSprite>();
+		}
+		Build.Collider(go, width, height);
+		return go;
 	}
 }

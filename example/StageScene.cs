@@ -37,6 +37,7 @@ static class StageScene
 		// The title, one per language; LanguageSelector shows the one of the current language.
 		GameObject title = Build.Node("LanguageSelector", root, 0f, 150f);
 		title.AddComponent<LanguageSelector>();
+		title.AddComponent<WaveScale>();
 		Build.Tk2dSprite(title, "en");
 		Build.Tk2dSprite(title, "ko");
 		Build.Tk2dSprite(title, "ja");
@@ -50,6 +51,7 @@ static class StageScene
 	static void BuildTopBar(GameObject root, StageSceneController controller)
 	{
 		GameObject bar = Build.Node("TopBar", root, 0f, 226f);
+		Build.Sprite(bar, "BarBackground").gameObject.AddComponent<FlexSprite>();
 		Build.Label(bar, "CoinValue", -360f, 0f);
 		Build.Button(bar, "ResourceButton", -240f, 0f, controller, "OnClickResource");
 		Build.Label(bar, "HeartValue", -180f, 0f);
@@ -73,6 +75,13 @@ static class StageScene
 	static void BuildMap(GameObject root)
 	{
 		GameObject map = Build.Node("Map", root);
+
+		// The map is seen through a viewport under the top bar.
+		GameObject viewport = Build.Node("ViewportCamera", map);
+		viewport.AddComponent<Camera>();
+		UIViewport uiViewport = viewport.AddComponent<UIViewport>();
+		uiViewport.topLeft = Build.Node("TopLeft", map, -454f, 200f).transform;
+		uiViewport.bottomRight = Build.Node("BottomRight", map, 454f, -256f).transform;
 		tk2dUIScrollableArea area = map.AddComponent<tk2dUIScrollableArea>();
 		area.ContentLength = stageCount * stageSpacing + 256f;
 

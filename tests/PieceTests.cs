@@ -1,0 +1,40 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// The stage pieces beside the coin line (stage 18 a block, 20 a shield with a block past it, 21 a coin switch
+/// and three blocks), flown through at the height of the rise.
+/// </summary>
+public class PieceTests
+{
+	static string[] Through(int stageNo, string[] after)
+	{
+		return Flight.Of("click Stage" + stageNo + "/StageIcon", "wait 3", Flight.start, Flight.rise, Flight.Hover(2), "hold 0.5", "screen", "wait 0.4833",
+			after, "click HomeButton", "wait 3");
+	}
+
+	[Fact]
+	public void APieceEndsTheRunAPickedUpShieldLetsTheBirdThroughAndTheCoinSwitchTurnsTheBlocksIntoCoins()
+	{
+		GameRun game = Flight.Player("\"lastClearStage\":21,\"coin\":300,\"lastApTime\":0");
+		game.Save("missionDone", "[\"YOUR_ACHIEVEMENT_ID_1\"]");
+		string[] clear = Flight.Of(Flight.Hover(8), "wait 6", "screen");
+		string output = game.Play(Flight.Of("wait 5", Through(18, new[] { "wait 8", "screen" }), Through(20, clear), Through(21, clear)));
+
+		string[] runs = output.Split("scene: Play\n");
+		Screen[] screens = game.Screens;
+		Assert.Contains("sound: punch\nsound: meow\n", runs[1]);
+		Assert.Equal(0, screens[1].Position("ResultItemScore/Contents").x);
+
+		Assert.Contains("sound: coin\n", runs[2]);
+		Assert.True(screens[2].Has("Bird/Shield"));
+		Assert.DoesNotContain("sound: punch", runs[2]);
+		Assert.True(screens[3].Has("WinPanel/Banner"));
+
+		Assert.Contains("sound: coin\n", runs[3]);
+		Assert.True(screens[4].Has("CoinableBlock/Coin"));
+		Assert.False(screens[4].Has("CoinableBlock/Block"));
+		Assert.Equal(3, Regex.Matches(runs[3], "sound: star\n").Count);
+		Assert.Equal("3", screens[5].Text("ResultItemScore/Contents/Coin"));
+	}
+}
