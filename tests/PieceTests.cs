@@ -2,8 +2,8 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// The stage pieces beside the coin line (stage 18 a block, 20 a shield with a block past it, 21 a coin switch
-/// and three blocks), flown through at the height of the rise.
+/// The stage pieces beside the coin line (stage 18 a block, 19 a magnet, 20 a shield with a block past it, 21 a
+/// coin switch and three blocks), flown through at the height of the rise, over the coins.
 /// </summary>
 public class PieceTests
 {
@@ -14,27 +14,32 @@ public class PieceTests
 	}
 
 	[Fact]
-	public void APieceEndsTheRunAPickedUpShieldLetsTheBirdThroughAndTheCoinSwitchTurnsTheBlocksIntoCoins()
+	public void APieceEndsTheRunTheMagnetPullsTheCoinsAShieldLetsTheBirdThroughAndTheCoinSwitchTurnsTheBlocksIntoCoins()
 	{
 		GameRun game = Flight.Player("\"lastClearStage\":21,\"coin\":300,\"lastApTime\":0");
 		game.Save("missionDone", "[\"YOUR_ACHIEVEMENT_ID_1\"]");
 		string[] clear = Flight.Of(Flight.Hover(8), "wait 6", "screen");
-		string output = game.Play(Flight.Of("wait 5", Through(18, new[] { "wait 8", "screen" }), Through(20, clear), Through(21, clear)));
+		string output = game.Play(Flight.Of("wait 5", Through(18, new[] { "wait 8", "screen" }), Through(19, clear),
+			Through(20, clear), Through(21, clear)));
 
 		string[] runs = output.Split("scene: Play\n");
 		Screen[] screens = game.Screens;
 		Assert.Contains("sound: punch\nsound: meow\n", runs[1]);
 		Assert.Equal(0, screens[1].Position("ResultItemScore/Contents").x);
 
-		Assert.Contains("sound: coin\n", runs[2]);
-		Assert.True(screens[2].Has("Bird/Shield"));
-		Assert.DoesNotContain("sound: punch", runs[2]);
-		Assert.True(screens[3].Has("WinPanel/Banner"));
+		// The magnet pulls the coins up to the bird.
+		Assert.True(screens[2].Has("Bird/MagnetEffect"));
+		Assert.Equal("5", screens[3].Text("ResultItemScore/Contents/Coin"));
 
 		Assert.Contains("sound: coin\n", runs[3]);
-		Assert.True(screens[4].Has("CoinableBlock/Coin"));
-		Assert.False(screens[4].Has("CoinableBlock/Block"));
-		Assert.Equal(3, Regex.Matches(runs[3], "sound: star\n").Count);
-		Assert.Equal("3", screens[5].Text("ResultItemScore/Contents/Coin"));
+		Assert.True(screens[4].Has("Bird/Shield"));
+		Assert.DoesNotContain("sound: punch", runs[3]);
+		Assert.True(screens[5].Has("WinPanel/Banner"));
+
+		Assert.Contains("sound: coin\n", runs[4]);
+		Assert.True(screens[6].Has("CoinableBlock/Coin"));
+		Assert.False(screens[6].Has("CoinableBlock/Block"));
+		Assert.Equal(3, Regex.Matches(runs[4], "sound: star\n").Count);
+		Assert.Equal("3", screens[7].Text("ResultItemScore/Contents/Coin"));
 	}
 }
