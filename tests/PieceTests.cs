@@ -19,27 +19,29 @@ public class PieceTests
 		GameRun game = Flight.Player("\"lastClearStage\":21,\"coin\":300,\"lastApTime\":0");
 		game.Save("missionDone", "[\"YOUR_ACHIEVEMENT_ID_1\"]");
 		string[] clear = Flight.Of(Flight.Hover(8), "wait 6", "screen");
-		string output = game.Play(Flight.Of("wait 5", Through(18, new[] { "wait 8", "screen" }), Through(19, clear),
+		string output = game.Play(Flight.Of("wait 5", Through(18, Flight.Of(Flight.Hover(3), "screen", "wait 8", "screen")), Through(19, clear),
 			Through(20, clear), Through(21, clear)));
 
 		string[] runs = output.Split("scene: Play\n");
 		Screen[] screens = game.Screens;
 		Assert.Contains("sound: punch\nsound: meow\n", runs[1]);
-		Assert.Equal(0, screens[1].Position("ResultItemScore/Contents").x);
+		// The crash is at the block's height, over the coins.
+		Assert.InRange(screens[1].Position("Crash").y, 40, 90);
+		Assert.Equal(0, screens[2].Position("ResultItemScore/Contents").x);
 
 		// The magnet pulls the coins up to the bird.
-		Assert.True(screens[2].Has("Bird/MagnetEffect"));
-		Assert.Equal("5", screens[3].Text("ResultItemScore/Contents/Coin"));
+		Assert.True(screens[3].Has("Bird/MagnetEffect"));
+		Assert.Equal("5", screens[4].Text("ResultItemScore/Contents/Coin"));
 
 		Assert.Contains("sound: coin\n", runs[3]);
-		Assert.True(screens[4].Has("Bird/Shield"));
+		Assert.True(screens[5].Has("Bird/Shield"));
 		Assert.DoesNotContain("sound: punch", runs[3]);
-		Assert.True(screens[5].Has("WinPanel/Banner"));
+		Assert.True(screens[6].Has("WinPanel/Banner"));
 
 		Assert.Contains("sound: coin\n", runs[4]);
-		Assert.True(screens[6].Has("CoinableBlock/Coin"));
-		Assert.False(screens[6].Has("CoinableBlock/Block"));
+		Assert.True(screens[7].Has("CoinableBlock/Coin"));
+		Assert.False(screens[7].Has("CoinableBlock/Block"));
 		Assert.Equal(3, Regex.Matches(runs[4], "sound: star\n").Count);
-		Assert.Equal("3", screens[7].Text("ResultItemScore/Contents/Coin"));
+		Assert.Equal("3", screens[8].Text("ResultItemScore/Contents/Coin"));
 	}
 }
