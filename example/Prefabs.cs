@@ -14,7 +14,7 @@ static class Prefabs
 	{
 		Engine.RegisterPrefab("Prefabs/UI/Common/AlertBox", MakeAlertBox);
 		Engine.RegisterPrefab("Prefabs/UI/Common/BlackPanel", MakeBlackPanel);
-		Engine.RegisterPrefab("Prefabs/Effect/Crash", MakeCrash);
+		Engine.RegisterPrefab("Prefabs/Effect/Crash", () => MakeEffect<CrashEffect>("Crash"));
 		Engine.RegisterPrefab("Prefabs/Effect/HeartEffect", MakeHeartEffectUI);
 		Engine.RegisterPrefab("Prefabs/Effect/HeartEffectTk2d", MakeHeartEffectTk2d);
 		Engine.RegisterPrefab("Prefabs/Etc/Blink", MakeBlink);
@@ -70,14 +70,6 @@ static class Prefabs
 		UIPanel panel = root.AddComponent<UIPanel>();
 		panel.alpha = 0f;
 		Build.Button(root, "Background", 0f, 0f, black, "OnClickClose");
-		return root;
-	}
-
-	static GameObject MakeCrash()
-	{
-		GameObject root = Build.Node("Crash", null);
-		root.AddComponent<CrashEffect>();
-		root.AddComponent<tk2dSprite>();
 		return root;
 	}
 
@@ -178,15 +170,13 @@ static class Prefabs
 	/// </summary>
 	static GameObject MakeShot<T>(string name, float size) where T : GoItem
 	{
-		GameObject root = Build.Node(name, null);
-		root.AddComponent<T>();
-		root.AddComponent<tk2dSprite>();
+		GameObject root = MakeEffect<T>(name);
 		Build.Collider(root, size, size);
 		return root;
 	}
 
 	/// <summary>
-	/// Stones, clouds and ash: sprites only, nothing to touch.
+	/// A pooled sprite with nothing to touch: the crash, stones, clouds and ash.
 	/// </summary>
 	static GameObject MakeEffect<T>(string name) where T : GoItem
 	{
