@@ -38,8 +38,8 @@ public class VolStone : GoItem
 
 		transform.localPosition += velocity * Time.deltaTime;
 
-		// The stone is returned only when it passes x -280, never for falling off the bottom.
-		if (transform.localPosition.x < -280f) {
+		// The stone is returned when it passes x -280 or falls below y -280.
+		if (transform.localPosition.x < -280f || transform.localPosition.y < -280f) {
 			Return ();
 		}
 	}

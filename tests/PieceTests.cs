@@ -44,4 +44,16 @@ public class PieceTests
 		Assert.Equal(3, Regex.Matches(runs[4], "sound: star\n").Count);
 		Assert.Equal("3", screens[8].Text("ResultItemScore/Contents/Coin"));
 	}
+
+	[Fact]
+	public void AVolcanosStonesGoBackToThePoolOnceTheyFallOffTheBottom()
+	{
+		GameRun game = Flight.Player("\"lastClearStage\":8,\"coin\":300,\"lastApTime\":0");
+		game.Play(Flight.Of("wait 5", "click Stage8/StageIcon", "wait 3", Flight.start, Flight.Hover(9), "screen"));
+
+		// Three eruptions so far, each throwing a stone each way; the first pair has fallen far below the screen.
+		MatchCollection stones = Regex.Matches(game.Output.Substring(game.Output.LastIndexOf("screen: ")), "VolStone @\\(-?\\d+,(-?\\d+)\\)");
+		Assert.NotEmpty(stones);
+		Assert.All(stones, stone => Assert.InRange(int.Parse(stone.Groups[1].Value), -520, 256));
+	}
 }
