@@ -62,7 +62,7 @@ public class BlackPanel : MonoBehaviour {
         if (observers.Count > 0) {
             var ob = observers.Peek();
             panel.depth = ob.QueryBlackTargetPanel().depth - 5;
-            background.color = new Color(1f, 1f, 1f, ob.QeuryBlackPanelAlpha());
+            background.color = new Color(0f, 0f, 0f, ob.QeuryBlackPanelAlpha());
         } else {
             doingShow = false;
             doingHide = true;
@@ -75,7 +75,7 @@ public class BlackPanel : MonoBehaviour {
     }
 
     void Update() {
-        if (Input.GetKey(KeyCode.Escape) && Service.sceneController.CanUseEsc()) {
+        if (Input.GetKeyDown(KeyCode.Escape) && Service.sceneController.CanUseEsc()) {
             if (observers.Count > 0) {
                 observers.Peek().OnAndroidBack();
             }

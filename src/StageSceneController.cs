@@ -233,6 +233,7 @@ public class StageSceneController : SceneControllerBase {
 			// Escape quits only with no modal open and when the scene controller allows Escape.
 			if(nextBackKeyTime < Time.realtimeSinceStartup)
 			{
+				nextBackKeyTime = Time.realtimeSinceStartup + 1.0f;
 				if(doingClosingAlert) return;
 
 				if(Service.sceneController.CountModal() == 0 &&

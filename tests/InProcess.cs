@@ -12,13 +12,17 @@ public class InProcessCollection
 /// <summary>
 /// For rule tests that call the game's services in this process: they share the game's singletons, so they
 /// run one at a time ([Collection("in-process")]), each on a fresh save folder, with a bare scene controller
-/// that runs what Service.Run starts. Initialize leaves the stage histories, the missions cleared and the
-/// settings as they were: a test of those makes its own instance with new.
+/// that runs what Service.Run starts and takes Escape. Initialize leaves the stage histories, the missions
+/// cleared and the settings as they were: a test of those makes its own instance with new.
 /// </summary>
 static class InProcess
 {
 	class BareScene : SceneControllerBase
 	{
+		void Awake()
+		{
+			InitController();
+		}
 	}
 
 	public static void Fresh()
