@@ -112,6 +112,8 @@ public class FreeRewardPanel : MonoBehaviour {
 			if (7 < wait) {
 				// 무한 대기 방지.
 				StartCoroutine(Service.sceneController.ShowAlertBoxKey("shop.error.can.not.open.ad", AlertBoxType.Ok));
+				doingReceiveCoin = false;
+				adsButton.isEnabled = true;
 				yield break;
 			}
 
@@ -213,6 +215,7 @@ public class FreeRewardPanel : MonoBehaviour {
 	void OnInterstitialFailedLoading() {
 		StartCoroutine(Service.sceneController.ShowAlertBoxKey("shop.error.can.not.open.ad", AlertBoxType.Ok));
 		doingReceiveCoin = false;
+		adsButton.isEnabled = true;
 	}
 	void OnInterstisialsOpen() {
 	}

@@ -61,7 +61,7 @@ public class ResultItemFreeCoin : ResultItem
 		Service.sound.PlayEffect("button");
 
 		blinkButton.StopBlink();
-		// Disabled at once so a second tap cannot request another ad; only a Google load failure
+		// Disabled at once so a second tap cannot request another ad; only an ad that fails to load
 		// enables it again.
 		receiveButton.isEnabled					= false;
 		// googleAdRate is the share of taps sent to Google interstitials; the rest go to Unity
@@ -85,6 +85,7 @@ public class ResultItemFreeCoin : ResultItem
             if (wait > 7)
             {
                 StartCoroutine(Service.sceneController.ShowAlertBoxKey("shop.error.can.not.open.ad", AlertBoxType.Ok));
+                receiveButton.isEnabled = true;
                 yield break;
             }
             if (UnityEngine.Advertisements.Advertisement.isReady())
