@@ -115,6 +115,7 @@ public class DeffButtonScale : Deff
             if (e >= 1f)
             {
                 phase = 1;
+                runTimes = 0f;
             }
 
         }
@@ -127,7 +128,7 @@ public class DeffButtonScale : Deff
             var e = Ease.easeOutElastic(0f, 1f, t);
             safeTarget.transform.localScale = Vector3.Lerp(low, Vector3.one, e);
 
-            if (e >= 1f)
+            if (t >= 1f)
             {
                 FireDone();
                 phase = 0;
@@ -225,7 +226,7 @@ public class DeffMove : Deff
         var p = Ease.Run(easeType, 0f, 1f, t);
         safeTarget.transform.localPosition = Vector3.Lerp(from, to, p);
 
-        if (p >= 1f)
+        if (t >= 1f)
         {
             FireDone();
             run = false;

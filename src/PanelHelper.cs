@@ -19,6 +19,7 @@ public class PanelHelper : MonoBehaviour {
 	public void Show() {
 		if (doingShow) return;
 		doingShow = true;
+		doingHide = false;
 		
 		// Start fully transparent so the show animation fades in from nothing.
 		panel.alpha = 0.0f;
