@@ -95,13 +95,14 @@ public class AccountServiceImpl : Singleton<AccountServiceImpl>, AccountService 
 			return 0;
 
 		long now = Service.time.GetUnixTime();
-		long unixTime = now - me.lastApTime;
-		int currentAp = (int)(unixTime / apRechargeTime);
 
 		if(me.lastApTime > now)
 		{
 			me.lastApTime = now;
 		}
+
+		long unixTime = now - me.lastApTime;
+		int currentAp = (int)(unixTime / apRechargeTime);
 
 		return Mathf.Min(currentAp, apMax);
 	}

@@ -8,6 +8,7 @@ using UnityEngine;
 public class BubbleCount : MovingPanel {
     private tk2dTextMesh text;
     private int lastCount;
+    private Coroutine showing;
 
     public void Display() {
         Refresh();
@@ -27,7 +28,8 @@ public class BubbleCount : MovingPanel {
         text.text = Service.stage.reaminBubbleCount.ToString();
         if (lastCount != Service.stage.reaminBubbleCount) {
             lastCount = Service.stage.reaminBubbleCount;
-            StartCoroutine(ShowPanel());
+            if (showing != null) StopCoroutine(showing);
+            showing = StartCoroutine(ShowPanel());
         }
     }
 

@@ -435,7 +435,7 @@ public class PlayServiceImpl : SceneControllerBase, PlayService
 		foreach(var mission in missions){
 			string format					= Service.stringBundle.Get("mission.done.message");
 			string title					= Service.stringBundle.Get(	"mission." + mission.index + ".title");
-			string desc						= string.Format(format, title,  mission.reward.ToString("#,00"));
+			string desc						= string.Format(format, title,  mission.reward.ToString("#,#0"));
 			// Each cleared mission shows its alert and coin effect in turn before its achievement
 			// is unlocked.
 			yield return StartCoroutine(	ShowAlertBox(desc, AlertBoxType.Ok)	);

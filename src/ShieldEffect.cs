@@ -71,6 +71,8 @@ public class ShieldEffect : MonoBehaviour
 	public void Blink ()
 	{
 		doingBlink = true;
+		blinkPhase = 0;
+		deltaTimes = 0f;
 	}
 
 	private float SinWave (float process, float amplitude)

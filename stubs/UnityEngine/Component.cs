@@ -80,6 +80,13 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, routine);
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			if (routine.done) return;
+			routine.done = true;
+			routine.stopped = true;
+		}
+
 		public void StopAllCoroutines()
 		{
 			Engine.StopCoroutines(this);
