@@ -16,7 +16,7 @@ public class AboutPanel : MovingPanel
 
 		// Closes on Escape only when this panel is the top modal, with at least 1 s between closes
 		// using unscaled time.
-		if (Input.GetKey (KeyCode.Escape)
+		if (Input.GetKeyDown (KeyCode.Escape)
 			&& nextBackKeyTime < Time.realtimeSinceStartup 
 			&& Service.sceneController.TopModal () == gameObject.name 
 			&& Service.sceneController.CanUseEsc ()) {

@@ -26,7 +26,7 @@ public class ItemPanel : MovingPanel {
 	void Update () {
 		MovingPanelUpdate();
 
-		if (Input.GetKey(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			if (nextBackKeyTime < Time.realtimeSinceStartup) {
 				if (Service.sceneController.TopModal() == gameObject.name && Service.sceneController.CanUseEsc()) {
 					OnClickBack();

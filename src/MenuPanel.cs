@@ -10,7 +10,7 @@ public class MenuPanel : MovingPanel {
 	void Update () {
 		MovingPanelUpdate();
 
-		if (Input.GetKey(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			if (nextBackKeyTime < Time.realtimeSinceStartup) {
 				if (Service.sceneController.TopModal() == gameObject.name && Service.sceneController.CanUseEsc()) {
 					OnClickBack();

@@ -22,7 +22,7 @@ public class ResourcePanel : MovingPanel {
 	void Update () {
 		MovingPanelUpdate();
 
-		if (Input.GetKey(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			if (nextBackKeyTime < Time.realtimeSinceStartup) {
 				if (Service.sceneController.TopModal() == gameObject.name && Service.sceneController.CanUseEsc()) {
 					OnClickBack();

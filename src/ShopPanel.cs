@@ -46,10 +46,10 @@ public class ShopPanel : MovingPanel {
 	{
 		MovingPanelUpdate();
 
-		if(Input.GetKey(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			// GetKey fires every frame while held, so the timestamp gate plus the top-modal check
-			// keep one press from closing more than this panel.
+			// GetKeyDown fires once a press, even a held one; the top-modal check keeps it from
+			// closing more than this panel, and the timestamp gate ignores another within a second.
 			if(nextBackKeyTime < Time.realtimeSinceStartup &&
 			   Service.sceneController.TopModal() == this.gameObject.name &&
 			   Service.sceneController.CanUseEsc())
